@@ -1,0 +1,7 @@
+namespace iPhoneTracker4Win.Models
+{
+    public enum TimeLocationType {
+        CellLocation,
+        WifiLocation
+    }
+}
