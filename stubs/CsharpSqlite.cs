@@ -1,6 +1,5 @@
 // Stand-in for Community.CsharpSqlite's Sqlite3 (the managed C# port of SQLite), with only the
 // members this project calls. It hands the work on to real SQLite through SQLitePCLRaw.
-using System;
 using SQLitePCL;
 
 namespace Community.CsharpSqlite {

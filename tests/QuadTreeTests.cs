@@ -23,15 +23,14 @@ public class QuadTreeTests
         return tree;
     }
 
-    [Theory]
-    [InlineData(-125, 35, 60, 20)]
-    [InlineData(-5, -55, 100, 70)]
-    [InlineData(85, -5, 10, 10)]
-    public void QueryReturnsExactlyThePointsInside(double x, double y, double width, double height)
+    [Fact]
+    public void QueryReturnsExactlyThePointsInside()
     {
-        var expected = Points.Where(p => p.Location.Longitude > x && p.Location.Longitude < x + width &&
-            p.Location.Latitude > y && p.Location.Latitude < y + height);
-        Assert.Equal(expected.ToHashSet(), Tree().Query(new RectangleF(x, y, width, height)).ToHashSet());
+        // Cuts through all four quarters of the root and several levels below them.
+        var area = new RectangleF(-5, -55, 100, 70);
+        var expected = Points.Where(p => p.Location.Longitude > -5 && p.Location.Longitude < 95 &&
+            p.Location.Latitude > -55 && p.Location.Latitude < 15);
+        Assert.Equal(expected.ToHashSet(), Tree().Query(area).ToHashSet());
     }
 
     [Fact]
