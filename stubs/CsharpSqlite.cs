@@ -4,6 +4,7 @@ using SQLitePCL;
 
 namespace Community.CsharpSqlite {
     public static class Sqlite3 {
+        public const int SQLITE_OK = 0;
         public const int SQLITE_OPEN_READWRITE = 0x00000002;
         public const int SQLITE_OPEN_CREATE = 0x00000004;
         public const int SQLITE_OPEN_NOMUTEX = 0x00008000;
@@ -20,6 +21,10 @@ namespace Community.CsharpSqlite {
 
         public static int sqlite3_open_v2(string filename, ref sqlite3 db, int flags, string vfs) {
             return raw.sqlite3_open_v2(filename, out db.handle, flags, vfs);
+        }
+
+        public static int sqlite3_close(sqlite3 db) {
+            return raw.sqlite3_close(db.handle);
         }
 
         // Walks the statements in managed code, so that an exception thrown by the callback

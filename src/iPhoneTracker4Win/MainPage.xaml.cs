@@ -83,7 +83,11 @@ namespace iPhoneTracker4Win {
                 // All CellLocation rows are read before any WifiLocation rows, one callback per
                 // row.
                 rc = Sqlite3.sqlite3_exec(db, "SELECT * FROM CellLocation", new Sqlite3.dxCallback(CellLocationCallback), null, ref errMsg);
-                rc = Sqlite3.sqlite3_exec(db, "SELECT * FROM WifiLocation", new Sqlite3.dxCallback(WifiLocationCallback), null, ref errMsg);
+                if (rc == Sqlite3.SQLITE_OK)
+                    rc = Sqlite3.sqlite3_exec(db, "SELECT * FROM WifiLocation", new Sqlite3.dxCallback(WifiLocationCallback), null, ref errMsg);
+                Sqlite3.sqlite3_close(db);
+                if (rc != Sqlite3.SQLITE_OK)
+                    throw new Exception(errMsg);
             }
         }
 
@@ -122,14 +126,14 @@ namespace iPhoneTracker4Win {
         }
 
         private void AddTimeLocationRecord(double timestamp, double latitude, double longitude, TimeLocationType type) {
-            if(latitude == 0 || latitude == 0)
+            if(latitude == 0 || longitude == 0)
                 return;            
 
             // The counter runs across both tables, so only every fiftieth record becomes a pin.
             // For example, 120 records give pins for the 50th and 100th.
             if(++counter % 50 ==0){
                 
-                TimeLocation timelocation = new TimeLocation(DateTime.Now, new Location(latitude, longitude), type);
+                TimeLocation timelocation = new TimeLocation(new DateTime(2001, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(timestamp), new Location(latitude, longitude), type);
                 spatial.Insert(timelocation);
                 records.Add(timelocation);
                 var pushpin = new Pushpin();
