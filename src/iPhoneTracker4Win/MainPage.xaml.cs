@@ -68,7 +68,6 @@ namespace iPhoneTracker4Win {
             System.Windows.Controls.OpenFileDialog openFileDialog = new System.Windows.Controls.OpenFileDialog();
             if (openFileDialog.ShowDialog() == true) {
 
-                IntPtr ppDb = new IntPtr(1);
                 Sqlite3.sqlite3 db = new Sqlite3.sqlite3();
 
                 string file = openFileDialog.File.FullName;
@@ -97,7 +96,6 @@ namespace iPhoneTracker4Win {
             type = TimeLocationType.CellLocation;
            
             String[] vals = (string[])azVals;
-            String[] cols = (string[])azCols;
             // Values are read by column position; double.Parse throws on a null or non-numeric
             // value.
             var timestamp = double.Parse(vals[4]);
@@ -114,7 +112,6 @@ namespace iPhoneTracker4Win {
             type = TimeLocationType.WifiLocation;
             
             String[] vals = (string[])azVals;
-            String[] cols = (string[])azCols;
 
                                 
             // WifiLocation rows hold the same three values in columns 1 to 3.
