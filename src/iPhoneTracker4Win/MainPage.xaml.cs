@@ -92,8 +92,7 @@ namespace iPhoneTracker4Win {
 
         int CellLocationCallback(object pCallbackArg, long argc, object azVals, object azCols) {
             
-            TimeLocationType type = new TimeLocationType();
-            type = TimeLocationType.CellLocation;
+            TimeLocationType type = TimeLocationType.CellLocation;
            
             String[] vals = (string[])azVals;
             // Values are read by column position; double.Parse throws on a null or non-numeric
@@ -108,8 +107,7 @@ namespace iPhoneTracker4Win {
 
         int WifiLocationCallback(object pCallbackArg, long argc, object azVals, object azCols) {
 
-            TimeLocationType type = new TimeLocationType();
-            type = TimeLocationType.WifiLocation;
+            TimeLocationType type = TimeLocationType.WifiLocation;
             
             String[] vals = (string[])azVals;
 
